@@ -101,6 +101,7 @@ namespace Torrimex.Navsuite.DatabaseServer
         {
             _pane = pane;
             _dataType = dataType;
+            Location = dialogLocation;
             _machineName = Environment.MachineName;
             _restartClientsMarkerFile = new MarkerFile("RestartClients");
 
@@ -666,6 +667,7 @@ namespace Torrimex.Navsuite.DatabaseServer
             this._grid = new Torrimex.Navsuite.Common.UI.NavGrid();
             this._labelGridTitle = new Torrimex.Navsuite.Common.UI.NavLabel();
             this._gridScrollButtons = new Torrimex.Navsuite.Common.UI.NavScrollButtons();
+            this.components = new System.ComponentModel.Container();
             this.SuspendLayout();
             // 
             // _labelGridTitle

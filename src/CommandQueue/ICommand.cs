@@ -1,0 +1,7 @@
+namespace Torrimex.Navsuite.CommandQueue
+{
+    public interface ICommand
+    {
+        object Execute();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Torrimex.Navsuite.Common.UI
+{
+    public class NavBusyDialog : NavDialog
+    {
+        public NavBusyDialog(string name)
+            : base(name)
+        {
+        }
+    }
+}

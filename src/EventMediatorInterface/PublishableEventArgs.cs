@@ -1,0 +1,8 @@
+using System;
+
+namespace Torrimex.Navsuite.EventMediatorInterface
+{
+    public abstract class PublishableEventArgs : EventArgs
+    {
+    }
+}
