@@ -58,8 +58,13 @@ namespace Torrimex.Navsuite.Tests
             string older = MakeBackup(new DateTime(2026, 1, 2), "Older");
             string newer = MakeBackup(new DateTime(2026, 3, 4), "Newer");
             RestoreBackupForm.OpenRestoreBackupForm(_window, DataType.GlobalSettings, default);
-            NavGrid grid = (NavGrid)Click().Controls.Find(older, true)[0].Parent;
+            NavDialog form = Click();
+            NavGrid grid = (NavGrid)form.Controls.Find(older, true)[0].Parent;
             Assert.Equal(new[] { "", newer, older }, grid.Rows.Select(row => row.Code));
+
+            RestoreBackupForm.CloseRestoreBackupForm();
+            ThemeController.Instance.CurrentTheme = new Theme();
+            Assert.NotSame(ThemeController.Instance.CurrentTheme, form.CurrentTheme);
         }
 
         [Fact]

@@ -220,6 +220,7 @@ namespace Torrimex.Navsuite.DatabaseServer
                 {
                     components.Dispose();
                     EventMediatorFacade.Unsubscribe(this);
+                    ThemeController.Instance.ThemeChanged -= Instance_ThemeChanged;
                 }
 
                 base.Dispose(disposing);
