@@ -503,13 +503,13 @@ namespace Torrimex.Navsuite.DatabaseServer
         {
             try
             {
-                ICommand RestoreBackupDataCommand = new RestoreBackupDataCommand(dataType, backupDirectoryPath);
+                ICommand restoreBackupDataCommand = new RestoreBackupDataCommand(dataType, backupDirectoryPath);
                 Exception exception;
                 object masterResult;
 
                 if (dataType == DataType.LocalSettings)
                 {
-                    masterResult = (bool)DataCacheServerSingleton.Instance.TryExecuteCommand(RestoreBackupDataCommand, out exception);
+                    masterResult = (bool)DataCacheServerSingleton.Instance.TryExecuteCommand(restoreBackupDataCommand, out exception);
                     PageIconController.DeleteIcons();
                 }
                 else if (MasterAvailabilityHandler.Instance.MasterAvailability != MasterAvailability.Ready)
@@ -518,7 +518,7 @@ namespace Torrimex.Navsuite.DatabaseServer
                 }
                 else
                 {
-                    masterResult = DataCacheServerFacade.TryExecuteCommand(RestoreBackupDataCommand, out exception);
+                    masterResult = DataCacheServerFacade.TryExecuteCommand(restoreBackupDataCommand, out exception);
                 }
 
                 if (masterResult != null)
