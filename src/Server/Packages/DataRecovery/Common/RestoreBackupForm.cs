@@ -273,7 +273,7 @@ namespace Torrimex.Navsuite.DatabaseServer
             SuspendLayout();
 
             _labelGridTitle.Location = _availableRegion.Location;
-            _labelGridTitle.Size = new System.Drawing.Size(_availableRegion.Width, Convert.ToInt32((float)_availableRegion.Height * 0.1f));
+            _labelGridTitle.Size = new System.Drawing.Size(_availableRegion.Width, Convert.ToInt32(_availableRegion.Height * 0.1f));
 
             _grid.Location = new System.Drawing.Point(_labelGridTitle.Left, _labelGridTitle.Bottom);
             _grid.Size = new System.Drawing.Size(_availableRegion.Width - _currentTheme.GetDimension(ThemeDimension.RestoreBackupScrollButtonWidth), _availableRegion.Height - _labelGridTitle.Height);
@@ -403,7 +403,7 @@ namespace Torrimex.Navsuite.DatabaseServer
             // first row is header
             for (int i = 1; i < _grid.Rows.Count; ++i)
             {
-                NavGridRow row = (NavGridRow)_grid.Rows[i];
+                NavGridRow row = _grid.Rows[i];
                 if (string.Compare(row.Code, rowCode, true) == 0)
                 {
                     return row;
@@ -436,7 +436,7 @@ namespace Torrimex.Navsuite.DatabaseServer
                 nb.Size = this.Size;
 
                 _pane.RegisterDialog(nb);
-                _pane.OpenDialog((nb).Key);
+                _pane.OpenDialog(nb.Key);
 
                 Application.DoEvents();
 
